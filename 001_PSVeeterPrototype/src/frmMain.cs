@@ -96,7 +96,7 @@ namespace PSVeeterPrototype
         private string fnGetVitaDirectory()
         {
             string strSubKey = @"HKEY_CURRENT_USER\Software\Sony Corporation\Content Manager Assistant\Settings";
-            string strDirectory = Registry.GetValue(strSubKey, @"ApplicationHomePath", string.Empty).ToString();
+            string strDirectory = Convert.ToString(Registry.GetValue(strSubKey, @"ApplicationHomePath", string.Empty));
 
             if (strDirectory == string.Empty)
             {
@@ -492,7 +492,7 @@ namespace PSVeeterPrototype
         /// </summary>
         private string fnGetImage(string strFilename)
         {
-            string strImageFile = strFilename.Replace(strFilename.Split(new char[] { '\\' })[(strFilename.Split(new char[] { '\\' })).Length - 1], "icon0.png");
+            string strImageFile = strFilename.Replace(strFilename.Split(new char[] { Path.DirectorySeparatorChar })[(strFilename.Split(new char[] { Path.DirectorySeparatorChar })).Length - 1], "icon0.png");
             return strImageFile;
         }
 

@@ -14,7 +14,7 @@ namespace PSVeeterPrototype
             // Both calls must come before the first form is created.
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new Form1());
+            Application.Run(new frmMain());
         }
     }
 }
