@@ -167,5 +167,62 @@ namespace PSVeeterPrototype.Tests
             AssertPanel(form, false);
             Assert.All(tree.Nodes.Cast<TreeNode>(), node => Assert.False(node.IsExpanded));
         }
+        /// <summary>Selects the node, opens the tree's menu and reports whether it opened.</summary>
+        static bool OpenMenu(TreeView tree, TreeNode node)
+        {
+            tree.SelectedNode = node;
+            tree.ContextMenuStrip.Show(tree, Point.Empty);
+            bool opened = tree.ContextMenuStrip.Visible;
+            tree.ContextMenuStrip.Close();
+            return opened;
+        }
+
+        [Fact]
+        public void MenuOpensOnlyOnAnItemOutsideUnknown()
+        {
+            TreeView tree = Backup.Find<TreeView>(Backup.Open(), "tvContentTree");
+
+            Assert.False(OpenMenu(tree, tree.Nodes["PSV"]));
+            Assert.False(OpenMenu(tree, tree.Nodes["PSP"].Nodes["PSPS"]));
+            Assert.False(OpenMenu(tree, tree.Nodes["UNK"].Nodes[0]));
+            Assert.True(OpenMenu(tree, Item(tree, racer)));
+        }
+
+        /// <summary>Deletes the item through its menu, answering the confirmation.</summary>
+        void Delete(TreeView tree, string sfo, string answer)
+        {
+            bool asked = false;
+            backup.WhenShown(form => asked = Backup.Click(form, "Delete?", answer));
+            Assert.True(OpenMenu(tree, Item(tree, sfo)));
+            tree.ContextMenuStrip.Items[0].PerformClick();
+            Assert.True(asked);
+        }
+
+        [Fact]
+        public void DeleteRemovesTheItemFolderAfterYesOnly()
+        {
+            TreeView tree = Backup.Find<TreeView>(Backup.Open(), "tvContentTree");
+            string folder = Path.Combine(backup.Root, "PCSB00001");
+
+            Delete(tree, zeta, "No");
+            Assert.True(Directory.Exists(folder));
+            Assert.Equal(new[] { "Alpha\u00AE", "Zeta Quest" }, Texts(tree.Nodes["PSV"].Nodes));
+
+            Delete(tree, zeta, "Yes");
+            Assert.False(Directory.Exists(folder));
+            Assert.Equal(new[] { "Alpha\u00AE" }, Texts(tree.Nodes["PSV"].Nodes));
+        }
+
+        [Fact]
+        public void DeleteOfASaveGameRemovesOnlyItsOwnFolder()
+        {
+            TreeView tree = Backup.Find<TreeView>(Backup.Open(), "tvContentTree");
+
+            Delete(tree, save, "Yes");
+
+            Assert.False(Directory.Exists(Path.GetDirectoryName(save)));
+            Assert.True(Directory.Exists(Path.Combine(backup.Root, "SAVEDATA")));
+            Assert.Empty(tree.Nodes["PSP"].Nodes["PSPS"].Nodes);
+        }
     }
 }

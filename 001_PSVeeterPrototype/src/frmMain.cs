@@ -709,7 +709,7 @@ namespace PSVeeterPrototype
                         try
                         {
                             DeleteDirectory(diItemFolder.FullName);
-                            tvContentTree.Nodes.Remove(tnLastSelectedNode);
+                            tnLastSelectedNode.Remove();
                             tvContentTree.Refresh();
                         }
                         catch (IOException ex)
@@ -722,7 +722,7 @@ namespace PSVeeterPrototype
                             }
                             else
                             {
-                                tvContentTree.Nodes.Remove(tnLastSelectedNode);
+                                tnLastSelectedNode.Remove();
                                 tvContentTree.Refresh();
                             }
                         }
@@ -743,7 +743,7 @@ namespace PSVeeterPrototype
                             try
                             {
                                 DeleteDirectory(diItemFolder.FullName);
-                                tvContentTree.Nodes.Remove(tnLastSelectedNode);
+                                tnLastSelectedNode.Remove();
                                 tvContentTree.Refresh();
                             }
                             catch (IOException ex)
@@ -754,7 +754,7 @@ namespace PSVeeterPrototype
                                 }
                                 else
                                 {
-                                    tvContentTree.Nodes.Remove(tnLastSelectedNode);
+                                    tnLastSelectedNode.Remove();
                                     tvContentTree.Refresh();
                                 }
                             }
