@@ -196,7 +196,8 @@ namespace PSVeeterPrototype
                     // Each block adds one icon to ilItem and gives the new node index Count - 1,
                     // the image just added. That Add must stay directly before the node is
                     // created. The four category icons occupy indexes 0 to 3, so item icons start
-                    // at 4.
+                    // at 4. Icons are read into memory, so no icon file stays open and the delete
+                    // handler can remove the item's folder.
                     case intPSV:
                         //Add PSV to PSVita dictionary
                         PSVitaApp psvita = new PSVitaApp();
@@ -211,7 +212,7 @@ namespace PSVeeterPrototype
                         alPSVita.Add(strSFO, psvita);
 
                         //Add image to imagelist
-                        ilItem.Images.Add(Image.FromFile(fnGetImage(strSFO)));
+                        ilItem.Images.Add(Image.FromStream(new MemoryStream(File.ReadAllBytes(fnGetImage(strSFO)))));
 
                         //Add node to tree
                         tvContentTree.Nodes[@"PSV"].Nodes.Add(strSFO, psvita.strTitle, ilItem.Images.Count - 1, ilItem.Images.Count - 1);
@@ -228,7 +229,7 @@ namespace PSVeeterPrototype
                         alPSPGame.Add(strSFO, pspspgame);
 
                         //Add image to imagelist
-                        ilItem.Images.Add(Image.FromFile(fnGetImage(strSFO)));
+                        ilItem.Images.Add(Image.FromStream(new MemoryStream(File.ReadAllBytes(fnGetImage(strSFO)))));
 
                         //Add node to tree
                         tvContentTree.Nodes[@"PSP"].Nodes[@"PSPG"].Nodes.Add(strSFO, fnGetName(strSFO, 2), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
@@ -245,7 +246,7 @@ namespace PSVeeterPrototype
                         alPSPSavegame.Add(strSFO, pspspsavegame);
 
                         //Add image to imagelist
-                        ilItem.Images.Add(Image.FromFile(fnGetImage(strSFO)));
+                        ilItem.Images.Add(Image.FromStream(new MemoryStream(File.ReadAllBytes(fnGetImage(strSFO)))));
 
                         //Add node to tree
                         tvContentTree.Nodes[@"PSP"].Nodes[@"PSPS"].Nodes.Add(strSFO, fnGetName(strSFO, 3), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
@@ -262,7 +263,7 @@ namespace PSVeeterPrototype
                         alPSMini.Add(strSFO, psmini);
 
                         //Add image to imagelist
-                        ilItem.Images.Add(Image.FromFile(fnGetImage(strSFO)));
+                        ilItem.Images.Add(Image.FromStream(new MemoryStream(File.ReadAllBytes(fnGetImage(strSFO)))));
 
                         //Add node to tree
                         tvContentTree.Nodes[@"PSM"].Nodes.Add(strSFO, fnGetName(strSFO, 4), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
@@ -487,7 +488,7 @@ namespace PSVeeterPrototype
 
         /// <summary>
         /// The icon is expected next to the .sfo, so ...\ITEM\SUB\x.sfo gives
-        /// ...\ITEM\SUB\icon0.png. fnAddContent passes this path to Image.FromFile without a check,
+        /// ...\ITEM\SUB\icon0.png. fnAddContent passes this path to File.ReadAllBytes without a check,
         /// so a missing icon throws out of the form constructor.
         /// </summary>
         private string fnGetImage(string strFilename)
@@ -604,7 +605,7 @@ namespace PSVeeterPrototype
                     switch (e.Node.Parent.Text)
                     {
                         case @"Playstation Vita":
-                            picItem.Image = Image.FromFile(alPSVita[e.Node.Name].strImageFilename);
+                            picItem.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(alPSVita[e.Node.Name].strImageFilename)));
                             lblTitle.Text = alPSVita[e.Node.Name].strTitle;
                             lblID.Text = alPSVita[e.Node.Name].strID;
                             lblSize.Text = alPSVita[e.Node.Name].strSize;
@@ -619,7 +620,7 @@ namespace PSVeeterPrototype
                             break;
 
                         case @"Playstation Portable Game":
-                            picItem.Image = Image.FromFile(alPSPGame[e.Node.Name].strImageFilename);
+                            picItem.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(alPSPGame[e.Node.Name].strImageFilename)));
                             lblTitle.Text = alPSPGame[e.Node.Name].strTitle;
                             lblID.Text = alPSPGame[e.Node.Name].strID;
                             lblSize.Text = alPSPGame[e.Node.Name].strSize;
@@ -634,7 +635,7 @@ namespace PSVeeterPrototype
                             break;
 
                         case @"Playstation Portable Save Game":
-                            picItem.Image = Image.FromFile(alPSPSavegame[e.Node.Name].strImageFilename);
+                            picItem.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(alPSPSavegame[e.Node.Name].strImageFilename)));
                             lblTitle.Text = alPSPSavegame[e.Node.Name].strTitle;
                             lblID.Text = alPSPSavegame[e.Node.Name].strID;
                             lblSize.Text = alPSPSavegame[e.Node.Name].strSize;
@@ -649,7 +650,7 @@ namespace PSVeeterPrototype
                             break;
 
                         case @"Playstation Mini":
-                            picItem.Image = Image.FromFile(alPSMini[e.Node.Name].strImageFilename);
+                            picItem.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(alPSMini[e.Node.Name].strImageFilename)));
                             lblTitle.Text = alPSMini[e.Node.Name].strTitle;
                             lblID.Text = alPSMini[e.Node.Name].strID;
                             lblSize.Text = alPSMini[e.Node.Name].strSize;
