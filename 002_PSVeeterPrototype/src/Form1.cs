@@ -276,9 +276,10 @@ namespace PSVeeterPrototype
             FileStream objFileStream = new FileStream(strFilename, FileMode.Open, FileAccess.Read);
 
             // ReadFully starts with a 4-byte buffer and doubles it as needed (4, 8, 16...), then
-            // trims it to the bytes actually read, so the whole file comes back. The stream is not
-            // closed here, so the file handle stays open until the stream is finalized.
+            // trims it to the bytes actually read, so the whole file comes back. The stream is
+            // closed as soon as the bytes are in.
             byte[] Arry = ReadFully(objFileStream, 4);
+            objFileStream.Close();
 
             // Every byte becomes two hex characters, so offsets in this string count nibbles, not
             // bytes. Both replacements work on the text and can match across byte boundaries, for
