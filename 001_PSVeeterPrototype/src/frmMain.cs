@@ -364,9 +364,10 @@ namespace PSVeeterPrototype
             FileStream fs = new FileStream(strFilename, FileMode.Open, FileAccess.Read);
             byte[] arrImage = ReadFully(fs, 4);
             fs.Close();
-            // Both replacements run on the whole file text before the walk. Matching sequences
-            // turn into 00 pairs, which the final loop skips.
-            string strHex = HexStr(arrImage).Replace("E284A2", "000000").Replace("FF", "00");
+            // FF bytes become 00 before the hex text is made, so a replacement never spans two
+            // bytes' digits; E284A2 is replaced in the whole file text. Both turn into 00 pairs,
+            // which the final loop skips.
+            string strHex = HexStr(Array.ConvertAll(arrImage, b => b == 0xFF ? (byte)0 : b)).Replace("E284A2", "000000");
             ArrayList alChars = new ArrayList();
             int intEmpty = 0;
             string strLastTwo = "";

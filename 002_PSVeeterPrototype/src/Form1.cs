@@ -282,9 +282,9 @@ namespace PSVeeterPrototype
             objFileStream.Close();
 
             // Every byte becomes two hex characters, so offsets in this string count nibbles, not
-            // bytes. Both replacements work on the text and can match across byte boundaries, for
-            // example the "F" of one byte next to the "F" of the next.
-            string stringed = HexStr(Arry).Replace("E284A2", "000000").Replace("FF", "00");
+            // bytes. FF bytes become 00 before the conversion, so the "F" of one byte next to the
+            // "F" of the next is left alone; the E284A2 replacement works on the text.
+            string stringed = HexStr(Array.ConvertAll(Arry, b => b == 0xFF ? (byte)0 : b)).Replace("E284A2", "000000");
 
             ArrayList sX = new ArrayList();
 
