@@ -587,6 +587,7 @@ namespace PSVeeterPrototype
         {
             tnLastSelectedNode = tvContentTree.SelectedNode;
 
+            if (picItem.Image != null) picItem.Image.Dispose();
             picItem.Image = null;
             lblTitle.Text = String.Empty;
             lblID.Text = string.Empty;
@@ -675,6 +676,7 @@ namespace PSVeeterPrototype
         /// </summary>
         private void btnCollapse_Click(object sender, EventArgs e)
         {
+            if (picItem.Image != null) picItem.Image.Dispose();
             picItem.Image = null;
             lblTitle.Text = String.Empty;
             lblID.Text = string.Empty;

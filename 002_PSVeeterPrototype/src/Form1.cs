@@ -475,7 +475,8 @@ namespace PSVeeterPrototype
         // Do actions when selected treeview item
         private void tvContentTree_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            // Set the image picture box to nothing
+            // Release the previous image and set the image picture box to nothing
+            if (picItem.Image != null) picItem.Image.Dispose();
             picItem.Image = null;
 
             // Make sure the selected item in the tree has no children (Unknown)
