@@ -146,8 +146,7 @@ namespace PSVeeterPrototype
                 case "24":
                     intReturn = intPSM;
                     break;
-                // -1 sends the entry to the Unknown node. fnAddContent switches on the literal
-                // values 1 to 4, which must stay equal to the int constants.
+                // -1 sends the entry to the Unknown node.
                 default:
                     intReturn = -1;
                     break;
@@ -169,9 +168,9 @@ namespace PSVeeterPrototype
             {
                 switch (fnCheckContentType(sfo))
                 {
-                    case 1:
+                    case intPSV:
                         alNode = new PSVitaApp();
-                        alNode.strTitle = fnGetName(sfo, 1);
+                        alNode.strTitle = fnGetName(sfo, intPSV);
                         alNode.strSFOFilename = sfo;
                         alNode.strImageFilename = fnGetImage(sfo);
 
@@ -185,37 +184,37 @@ namespace PSVeeterPrototype
                         ilItem.Images.Add(System.Drawing.Image.FromFile(fnGetImage(sfo)));
                         tvContentTree.Nodes["PSV"].Nodes.Add(sfo, alNode.strTitle, ilItem.Images.Count - 1, ilItem.Images.Count - 1); // Add the PSVita Title to the UI
                         break;
-                    case 2:
+                    case intPSPG:
                         alPSPG = new PSPSPGame();
-                        alPSPG.strTitle = fnGetName(sfo, 2);
+                        alPSPG.strTitle = fnGetName(sfo, intPSPG);
                         alPSPG.strSFOFilename = sfo;
                         alPSPG.strImageFilename = fnGetImage(sfo);
                         
                         alPSPGame.Add(sfo, alPSPG);
                         ilItem.Images.Add(System.Drawing.Image.FromFile(fnGetImage(sfo)));
-                        tvContentTree.Nodes["PSP"].Nodes["PSPG"].Nodes.Add(sfo, fnGetName(sfo, 2), ilItem.Images.Count - 1, ilItem.Images.Count - 1); // Add the PSP Game Title to the UI
+                        tvContentTree.Nodes["PSP"].Nodes["PSPG"].Nodes.Add(sfo, fnGetName(sfo, intPSPG), ilItem.Images.Count - 1, ilItem.Images.Count - 1); // Add the PSP Game Title to the UI
                         break;
-                    case 3:
+                    case intPSPS:
                         alPSPS = new PSPSavegame();
-                        alPSPS.strTitle = fnGetName(sfo, 3);
+                        alPSPS.strTitle = fnGetName(sfo, intPSPS);
                         alPSPS.strSFOFilename = sfo;
                         alPSPS.strImageFilename = fnGetImage(sfo);
 
                         alPSPSavegame.Add(sfo, alPSPS);
                         ilItem.Images.Add(System.Drawing.Image.FromFile(fnGetImage(sfo)));
-                        tvContentTree.Nodes["PSP"].Nodes["PSPS"].Nodes.Add(sfo, fnGetName(sfo, 3), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
+                        tvContentTree.Nodes["PSP"].Nodes["PSPS"].Nodes.Add(sfo, fnGetName(sfo, intPSPS), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
                         break;
-                    case 4:
+                    case intPSM:
                         alPSM = new PSMini();
-                        // Minis are stored under mode 2's title offset, while the tree label below
-                        // uses mode 4, so the two titles can differ.
-                        alPSM.strTitle = fnGetName(sfo, 2);
+                        // Minis are stored under intPSPG's title offset, while the tree label below
+                        // uses intPSM's, so the two titles can differ.
+                        alPSM.strTitle = fnGetName(sfo, intPSPG);
                         alPSM.strSFOFilename = sfo;
                         alPSM.strImageFilename = fnGetImage(sfo);
 
                         alPSMini.Add(sfo, alPSM);
                         ilItem.Images.Add(System.Drawing.Image.FromFile(fnGetImage(sfo)));
-                        tvContentTree.Nodes["PSM"].Nodes.Add(sfo, fnGetName(sfo, 4), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
+                        tvContentTree.Nodes["PSM"].Nodes.Add(sfo, fnGetName(sfo, intPSM), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
                         break;
                     case -1:
                         tvContentTree.Nodes["UNK"].Nodes.Add(sfo);
@@ -257,18 +256,18 @@ namespace PSVeeterPrototype
 
             switch (intMode)
             {
-                case 1:
+                case intPSV:
                     // Start thresholds for the title scan, counted in hex characters of the dumped
                     // file. The scan only reads characters after this index.
                     intPsize = 1189;
                     break;
-                case 2:
+                case intPSPG:
                     intPsize = 685;
                     break;
-                case 3:
+                case intPSPS:
                     intPsize = 9565;
                     break;
-                case 4:
+                case intPSM:
                     intPsize = 917;
                     break;
             }

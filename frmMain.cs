@@ -201,10 +201,10 @@ namespace PSVeeterPrototype
                     case intPSV:
                         //Add PSV to PSVita dictionary
                         PSVitaApp psvita = new PSVitaApp();
-                        psvita.strTitle = fnGetName(strSFO, 1);
+                        psvita.strTitle = fnGetName(strSFO, intPSV);
                         psvita.strSFOFilename = strSFO;
                         psvita.strImageFilename = fnGetImage(strSFO);
-                        psvita.strID = fnGetID(strSFO, 1);
+                        psvita.strID = fnGetID(strSFO, intPSV);
                         psvita.strSize = fnGetSize(strSFO);
                         // Keys are full .sfo paths, which GetFiles yields once each, so Add never
                         // meets a duplicate. The same path becomes the node's Name, which
@@ -221,10 +221,10 @@ namespace PSVeeterPrototype
                     case intPSPG:
                         //Add PSPG to PSPGame dictionary
                         PSPSPGame pspspgame = new PSPSPGame();
-                        pspspgame.strTitle = fnGetName(strSFO, 2);
+                        pspspgame.strTitle = fnGetName(strSFO, intPSPG);
                         pspspgame.strSFOFilename = strSFO;
                         pspspgame.strImageFilename = fnGetImage(strSFO);
-                        pspspgame.strID = fnGetID(strSFO, 2);
+                        pspspgame.strID = fnGetID(strSFO, intPSPG);
                         pspspgame.strSize = fnGetSize(strSFO);
                         alPSPGame.Add(strSFO, pspspgame);
 
@@ -232,16 +232,16 @@ namespace PSVeeterPrototype
                         ilItem.Images.Add(Image.FromStream(new MemoryStream(File.ReadAllBytes(fnGetImage(strSFO)))));
 
                         //Add node to tree
-                        tvContentTree.Nodes[@"PSP"].Nodes[@"PSPG"].Nodes.Add(strSFO, fnGetName(strSFO, 2), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
+                        tvContentTree.Nodes[@"PSP"].Nodes[@"PSPG"].Nodes.Add(strSFO, fnGetName(strSFO, intPSPG), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
                         break;
 
                     case intPSPS:
                         //Add PSPS to PSPSavegame dictionary
                         PSPSavegame pspspsavegame = new PSPSavegame();
-                        pspspsavegame.strTitle = fnGetName(strSFO, 3);
+                        pspspsavegame.strTitle = fnGetName(strSFO, intPSPS);
                         pspspsavegame.strSFOFilename = strSFO;
                         pspspsavegame.strImageFilename = fnGetImage(strSFO);
-                        pspspsavegame.strID = fnGetID(strSFO, 3);
+                        pspspsavegame.strID = fnGetID(strSFO, intPSPS);
                         pspspsavegame.strSize = fnGetSize(strSFO);
                         alPSPSavegame.Add(strSFO, pspspsavegame);
 
@@ -249,16 +249,16 @@ namespace PSVeeterPrototype
                         ilItem.Images.Add(Image.FromStream(new MemoryStream(File.ReadAllBytes(fnGetImage(strSFO)))));
 
                         //Add node to tree
-                        tvContentTree.Nodes[@"PSP"].Nodes[@"PSPS"].Nodes.Add(strSFO, fnGetName(strSFO, 3), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
+                        tvContentTree.Nodes[@"PSP"].Nodes[@"PSPS"].Nodes.Add(strSFO, fnGetName(strSFO, intPSPS), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
                         break;
 
                     case intPSM:
                         //Add PSM to PSMini dictionary
                         PSMini psmini = new PSMini();
-                        psmini.strTitle = fnGetName(strSFO, 4);
+                        psmini.strTitle = fnGetName(strSFO, intPSM);
                         psmini.strSFOFilename = strSFO;
                         psmini.strImageFilename = fnGetImage(strSFO);
-                        psmini.strID = fnGetID(strSFO, 4);
+                        psmini.strID = fnGetID(strSFO, intPSM);
                         psmini.strSize = fnGetSize(strSFO);
                         alPSMini.Add(strSFO, psmini);
 
@@ -266,7 +266,7 @@ namespace PSVeeterPrototype
                         ilItem.Images.Add(Image.FromStream(new MemoryStream(File.ReadAllBytes(fnGetImage(strSFO)))));
 
                         //Add node to tree
-                        tvContentTree.Nodes[@"PSM"].Nodes.Add(strSFO, fnGetName(strSFO, 4), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
+                        tvContentTree.Nodes[@"PSM"].Nodes.Add(strSFO, fnGetName(strSFO, intPSM), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
                         break;
 
                     default:
