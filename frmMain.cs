@@ -362,41 +362,41 @@ namespace PSVeeterPrototype
             }
 
             FileStream fs = new FileStream(strFilename, FileMode.Open, FileAccess.Read);
-            byte[] arrImage = ReadFully(fs, 4);
+            byte[] arrSFO = ReadFully(fs, 4);
             fs.Close();
             // FF bytes become 00 before the hex text is made, so a replacement never spans two
             // bytes' digits; E284A2 is replaced in the whole file text. Both turn into 00 pairs,
             // which the final loop skips.
-            string strHex = HexStr(Array.ConvertAll(arrImage, b => b == 0xFF ? (byte)0 : b)).Replace("E284A2", "000000");
+            string strHex = HexStr(Array.ConvertAll(arrSFO, b => b == 0xFF ? (byte)0 : b)).Replace("E284A2", "000000");
             ArrayList alChars = new ArrayList();
-            int intEmpty = 0;
-            string strLastTwo = "";
+            int intDigitsHeld = 0;
+            string strFirstDigit = "";
 
             for (int i = 0; i < strHex.Length; i++)
             {
                 if (i > intBegin)
                 {
-                    if (intEmpty == 0)
+                    if (intDigitsHeld == 0)
                     {
-                        strLastTwo = strHex[i].ToString();
-                        intEmpty = 1;
+                        strFirstDigit = strHex[i].ToString();
+                        intDigitsHeld = 1;
                     }
                     else
                     {
-                        if ((strLastTwo.ToLower() + strHex[i].ToString().ToLower() == "0f") || (strLastTwo.ToLower() + strHex[i].ToString().ToLower() == "af"))
+                        if ((strFirstDigit.ToLower() + strHex[i].ToString().ToLower() == "0f") || (strFirstDigit.ToLower() + strHex[i].ToString().ToLower() == "af"))
                         {
                             i = strHex.Length; //Exit for loop
                         }
                         else
                         {
-                            if (strLastTwo.ToLower() + strHex[i].ToString().ToLower() != "c2")
+                            if (strFirstDigit.ToLower() + strHex[i].ToString().ToLower() != "c2")
                             {
-                                alChars.Add(strLastTwo + strHex[i].ToString());
-                                intEmpty = 0;
+                                alChars.Add(strFirstDigit + strHex[i].ToString());
+                                intDigitsHeld = 0;
                             }
                             else
                             {
-                                intEmpty = 0;
+                                intDigitsHeld = 0;
                             }
                         }
                     }
@@ -444,32 +444,32 @@ namespace PSVeeterPrototype
             }
 
             FileStream fs = new FileStream(strFilename, FileMode.Open, FileAccess.Read);
-            byte[] arrImage = ReadFully(fs, 4);
+            byte[] arrSFO = ReadFully(fs, 4);
             fs.Close();
-            string strHex = HexStr(arrImage);
+            string strHex = HexStr(arrSFO);
             ArrayList alChars = new ArrayList();
-            int intEmpty = 0;
-            string strLastTwo = "";
+            int intDigitsHeld = 0;
+            string strFirstDigit = "";
 
             for (int i = 0; i < strHex.Length; i++)
             {
                 if (i > intBegin)
                 {
-                    if (intEmpty == 0)
+                    if (intDigitsHeld == 0)
                     {
-                        strLastTwo = strHex[i].ToString();
-                        intEmpty = 1;
+                        strFirstDigit = strHex[i].ToString();
+                        intDigitsHeld = 1;
                     }
                     else
                     {
-                        if (strLastTwo.ToLower() + strHex[i].ToString().ToLower() == "00")
+                        if (strFirstDigit.ToLower() + strHex[i].ToString().ToLower() == "00")
                         {
                             i = strHex.Length; //Exit for loop
                         }
                         else
                         {
-                            alChars.Add(strLastTwo + strHex[i].ToString());
-                            intEmpty = 0;
+                            alChars.Add(strFirstDigit + strHex[i].ToString());
+                            intDigitsHeld = 0;
                         }
                     }
                 }
