@@ -159,60 +159,60 @@ namespace PSVeeterPrototype
         /// </summary>
         private void fnAddContent()
         {
-            PSVitaApp alNode;
-            PSPSPGame alPSPG;
-            PSPSavegame alPSPS;
-            PSMini alPSM;
+            PSVitaApp psvita;
+            PSPSPGame pspspgame;
+            PSPSavegame pspspsavegame;
+            PSMini psmini;
 
             foreach (string sfo in alSFOList)
             {
                 switch (fnCheckContentType(sfo))
                 {
                     case intPSV:
-                        alNode = new PSVitaApp();
-                        alNode.strTitle = fnGetName(sfo, intPSV);
-                        alNode.strSFOFilename = sfo;
-                        alNode.strImageFilename = fnGetImage(sfo);
+                        psvita = new PSVitaApp();
+                        psvita.strTitle = fnGetName(sfo, intPSV);
+                        psvita.strSFOFilename = sfo;
+                        psvita.strImageFilename = fnGetImage(sfo);
 
                         // The full SFO path is the key in the dictionary, the node name and the
                         // AfterSelect lookup. SortedDictionary.Add throws on a duplicate key, but
                         // the paths from GetFiles are distinct.
-                        alPSVita.Add(sfo, alNode);
+                        alPSVita.Add(sfo, psvita);
                         // Images are appended after the four designer images at indexes 0 to 3, so
                         // Count - 1 is the index of the icon just added. Image.FromFile throws if
                         // icon0.png is missing next to the SFO, and that aborts the constructor.
                         ilItem.Images.Add(System.Drawing.Image.FromFile(fnGetImage(sfo)));
-                        tvContentTree.Nodes["PSV"].Nodes.Add(sfo, alNode.strTitle, ilItem.Images.Count - 1, ilItem.Images.Count - 1); // Add the PSVita Title to the UI
+                        tvContentTree.Nodes["PSV"].Nodes.Add(sfo, psvita.strTitle, ilItem.Images.Count - 1, ilItem.Images.Count - 1); // Add the PSVita Title to the UI
                         break;
                     case intPSPG:
-                        alPSPG = new PSPSPGame();
-                        alPSPG.strTitle = fnGetName(sfo, intPSPG);
-                        alPSPG.strSFOFilename = sfo;
-                        alPSPG.strImageFilename = fnGetImage(sfo);
+                        pspspgame = new PSPSPGame();
+                        pspspgame.strTitle = fnGetName(sfo, intPSPG);
+                        pspspgame.strSFOFilename = sfo;
+                        pspspgame.strImageFilename = fnGetImage(sfo);
                         
-                        alPSPGame.Add(sfo, alPSPG);
+                        alPSPGame.Add(sfo, pspspgame);
                         ilItem.Images.Add(System.Drawing.Image.FromFile(fnGetImage(sfo)));
                         tvContentTree.Nodes["PSP"].Nodes["PSPG"].Nodes.Add(sfo, fnGetName(sfo, intPSPG), ilItem.Images.Count - 1, ilItem.Images.Count - 1); // Add the PSP Game Title to the UI
                         break;
                     case intPSPS:
-                        alPSPS = new PSPSavegame();
-                        alPSPS.strTitle = fnGetName(sfo, intPSPS);
-                        alPSPS.strSFOFilename = sfo;
-                        alPSPS.strImageFilename = fnGetImage(sfo);
+                        pspspsavegame = new PSPSavegame();
+                        pspspsavegame.strTitle = fnGetName(sfo, intPSPS);
+                        pspspsavegame.strSFOFilename = sfo;
+                        pspspsavegame.strImageFilename = fnGetImage(sfo);
 
-                        alPSPSavegame.Add(sfo, alPSPS);
+                        alPSPSavegame.Add(sfo, pspspsavegame);
                         ilItem.Images.Add(System.Drawing.Image.FromFile(fnGetImage(sfo)));
                         tvContentTree.Nodes["PSP"].Nodes["PSPS"].Nodes.Add(sfo, fnGetName(sfo, intPSPS), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
                         break;
                     case intPSM:
-                        alPSM = new PSMini();
+                        psmini = new PSMini();
                         // Minis are stored under intPSPG's title offset, while the tree label below
                         // uses intPSM's, so the two titles can differ.
-                        alPSM.strTitle = fnGetName(sfo, intPSPG);
-                        alPSM.strSFOFilename = sfo;
-                        alPSM.strImageFilename = fnGetImage(sfo);
+                        psmini.strTitle = fnGetName(sfo, intPSPG);
+                        psmini.strSFOFilename = sfo;
+                        psmini.strImageFilename = fnGetImage(sfo);
 
-                        alPSMini.Add(sfo, alPSM);
+                        alPSMini.Add(sfo, psmini);
                         ilItem.Images.Add(System.Drawing.Image.FromFile(fnGetImage(sfo)));
                         tvContentTree.Nodes["PSM"].Nodes.Add(sfo, fnGetName(sfo, intPSM), ilItem.Images.Count - 1, ilItem.Images.Count - 1);
                         break;
@@ -252,23 +252,23 @@ namespace PSVeeterPrototype
         private string fnGetName(string strFilename, int intMode)
         {
             string strTitle = "";
-            int intPsize = 0;
+            int intBegin = 0;
 
             switch (intMode)
             {
                 case intPSV:
                     // Start thresholds for the title scan, counted in hex characters of the dumped
                     // file. The scan only reads characters after this index.
-                    intPsize = 1189;
+                    intBegin = 1189;
                     break;
                 case intPSPG:
-                    intPsize = 685;
+                    intBegin = 685;
                     break;
                 case intPSPS:
-                    intPsize = 9565;
+                    intBegin = 9565;
                     break;
                 case intPSM:
-                    intPsize = 917;
+                    intBegin = 917;
                     break;
             }
 
@@ -277,49 +277,49 @@ namespace PSVeeterPrototype
             // ReadFully starts with a 4-byte buffer and doubles it as needed (4, 8, 16...), then
             // trims it to the bytes actually read, so the whole file comes back. The stream is
             // closed as soon as the bytes are in.
-            byte[] Arry = ReadFully(objFileStream, 4);
+            byte[] arrSFO = ReadFully(objFileStream, 4);
             objFileStream.Close();
 
             // Every byte becomes two hex characters, so offsets in this string count nibbles, not
             // bytes. FF bytes become 00 before the conversion, so the "F" of one byte next to the
             // "F" of the next is left alone; the E284A2 replacement works on the text.
-            string stringed = HexStr(Array.ConvertAll(Arry, b => b == 0xFF ? (byte)0 : b)).Replace("E284A2", "000000");
+            string strHex = HexStr(Array.ConvertAll(arrSFO, b => b == 0xFF ? (byte)0 : b)).Replace("E284A2", "000000");
 
-            ArrayList sX = new ArrayList();
+            ArrayList alChars = new ArrayList();
 
-            int bItLooking = 0;
-            string prevChar = "";
+            int intDigitsHeld = 0;
+            string strFirstDigit = "";
 
-            for (int i = 0; i < stringed.Length; i++)
+            for (int i = 0; i < strHex.Length; i++)
             {
-                // Nibbles are paired from the first character past intPsize. If that index is odd,
+                // Nibbles are paired from the first character past intBegin. If that index is odd,
                 // the pairs straddle byte boundaries.
-                if (i > intPsize)
+                if (i > intBegin)
                 {
-                    if (bItLooking == 0)
+                    if (intDigitsHeld == 0)
                     {
-                        prevChar = stringed[i].ToString();
-                        bItLooking = 1;
+                        strFirstDigit = strHex[i].ToString();
+                        intDigitsHeld = 1;
                     }
                     else
                     {
                         // A pair of "0f" or "af" ends the scan by pushing i past the end. A file
                         // that has neither gives a title running to the end of the file.
-                        if (prevChar.ToLower() + stringed[i].ToString().ToLower() == "0f" || prevChar.ToLower() + stringed[i].ToString().ToLower() == "af")
+                        if (strFirstDigit.ToLower() + strHex[i].ToString().ToLower() == "0f" || strFirstDigit.ToLower() + strHex[i].ToString().ToLower() == "af")
                         {
-                            i = stringed.Length;
+                            i = strHex.Length;
                         }
                         else
                         {
                             // A "c2" pair is dropped and the next pair starts fresh.
-                            if (prevChar.ToLower() + stringed[i].ToString().ToLower() != "c2") // THERE ARE MULTIPLE TITLES IN HERE
+                            if (strFirstDigit.ToLower() + strHex[i].ToString().ToLower() != "c2") // THERE ARE MULTIPLE TITLES IN HERE
                             {
-                                sX.Add(prevChar + stringed[i].ToString());
-                                bItLooking = 0;
+                                alChars.Add(strFirstDigit + strHex[i].ToString());
+                                intDigitsHeld = 0;
                             }
                             else
                             {
-                                bItLooking = 0;
+                                intDigitsHeld = 0;
                             }
                         }
                     }
@@ -328,14 +328,14 @@ namespace PSVeeterPrototype
             }
 
             strTitle = "";
-            foreach (string sp in sX)
+            foreach (string strItem in alChars)
             {
                 // "00" pairs, including those made from "FF" and "E284A2" above, are left out of
                 // the title. Each remaining pair becomes one char from 0x00 to 0xFF, so multi-byte
                 // UTF-8 characters come out as separate Latin-1 chars.
-                if (sp != "00")
+                if (strItem != "00")
                 {
-                    strTitle += ((char)Convert.ToUInt32(sp.Substring(0, 2), 16)).ToString();
+                    strTitle += ((char)Convert.ToUInt32(strItem.Substring(0, 2), 16)).ToString();
                 }
             }
 
