@@ -162,8 +162,7 @@ namespace PSVeeterPrototype
             using (FileStream fileStream = File.Open(strSFO, FileMode.Open, FileAccess.Read))
             {
                 fileStream.Seek(84, SeekOrigin.Begin);
-                int b = fileStream.ReadByte();
-                strHex = b.ToString("X");
+                strHex = fileStream.ReadByte().ToString("X");
             }
 
             switch (strHex)
@@ -294,7 +293,7 @@ namespace PSVeeterPrototype
             DirectoryInfo diItemFolder = Directory.GetParent(diFolder.FullName);
 
             double len = DirSize(diItemFolder);
-            return System.Math.Round(len / 1000000, 2) + " Mb";
+            return Math.Round(len / 1000000, 2) + " Mb";
         }
 
         /// <summary>
@@ -403,7 +402,6 @@ namespace PSVeeterPrototype
                 }
             }
 
-            strName = "";
             foreach (string strItem in alChars)
             {
                 if (strItem != "00")
@@ -475,7 +473,6 @@ namespace PSVeeterPrototype
                 }
             }
 
-            strID = "";
             foreach (string strItem in alChars)
             {
                 if (strItem != "00")
@@ -494,8 +491,7 @@ namespace PSVeeterPrototype
         /// </summary>
         private string fnGetImage(string strFilename)
         {
-            string strImageFile = strFilename.Replace(strFilename.Split(new char[] { Path.DirectorySeparatorChar })[(strFilename.Split(new char[] { Path.DirectorySeparatorChar })).Length - 1], "icon0.png");
-            return strImageFile;
+            return strFilename.Replace(strFilename.Split(new char[] { Path.DirectorySeparatorChar })[strFilename.Split(new char[] { Path.DirectorySeparatorChar }).Length - 1], "icon0.png");
         }
 
         /// <summary>
@@ -701,8 +697,7 @@ namespace PSVeeterPrototype
             {
                 if (tnLastSelectedNode.Parent.Text != @"Playstation Portable Save Game" && tnLastSelectedNode.Parent.Text != @"Unknown")
                 {
-                    DialogResult result = DialogResult.None;
-                    result = MessageBox.Show(null, "Are you sure you wish to delete \"" + tvContentTree.SelectedNode.Text + "\" ?", "Delete?", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
+                    DialogResult result = MessageBox.Show(null, "Are you sure you wish to delete \"" + tvContentTree.SelectedNode.Text + "\" ?", "Delete?", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
 
                     if (result == DialogResult.Yes)
                     {
@@ -716,7 +711,7 @@ namespace PSVeeterPrototype
                             tnLastSelectedNode.Remove();
                             tvContentTree.Refresh();
                         }
-                        catch (IOException ex)
+                        catch (IOException)
                         {
                             // DeleteDirectory can throw after removing part of the content. The
                             // node is dropped only if the folder is actually gone.
@@ -736,8 +731,7 @@ namespace PSVeeterPrototype
                 {
                     if (tnLastSelectedNode.Parent.Text != @"Unknown")
                     {
-                        DialogResult result = DialogResult.None;
-                        result = MessageBox.Show(null, "Are you sure you wish to delete \"" + tvContentTree.SelectedNode.Text + "\" ?", "Delete?", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
+                        DialogResult result = MessageBox.Show(null, "Are you sure you wish to delete \"" + tvContentTree.SelectedNode.Text + "\" ?", "Delete?", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);
 
                         if (result == DialogResult.Yes)
                         {
@@ -750,7 +744,7 @@ namespace PSVeeterPrototype
                                 tnLastSelectedNode.Remove();
                                 tvContentTree.Refresh();
                             }
-                            catch (IOException ex)
+                            catch (IOException)
                             {
                                 if (Directory.Exists(diItemFolder.FullName))
                                 {
@@ -808,7 +802,7 @@ namespace PSVeeterPrototype
         /// Shows the menu only for a selected leaf below root level and outside Unknown. This
         /// mirrors the checks in the delete handler, so keep the two in step.
         /// </summary>
-        private void mnuTreeView_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+        private void mnuTreeView_Opening(object sender, CancelEventArgs e)
         {
             if (tnLastSelectedNode.Level > 0 && tnLastSelectedNode.Nodes.Count == 0 && tnLastSelectedNode.Parent.Text != @"Unknown")
             {
