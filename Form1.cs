@@ -327,7 +327,6 @@ namespace PSVeeterPrototype
                 }
             }
 
-            strTitle = "";
             foreach (string strItem in alChars)
             {
                 // "00" pairs, including those made from "FF" and "E284A2" above, are left out of
@@ -335,7 +334,7 @@ namespace PSVeeterPrototype
                 // UTF-8 characters come out as separate Latin-1 chars.
                 if (strItem != "00")
                 {
-                    strTitle += ((char)Convert.ToUInt32(strItem.Substring(0, 2), 16)).ToString();
+                    strTitle += (char)Convert.ToUInt32(strItem.Substring(0, 2), 16);
                 }
             }
 
@@ -351,12 +350,11 @@ namespace PSVeeterPrototype
         {
             string[] strParam = strFilename.Split('\\'); // Split to the filename.
             // The last path segment is the file name.
-            string sf = strParam[strFilename.Split('\\').Length - 1]; // Put the file name to a var (param.sfo)
+            string sf = strParam[strParam.Length - 1]; // Put the file name to a var (param.sfo)
 
             // Replace swaps every occurrence of the file name in the full path, including any
             // directory segment that contains the same text.
-            var strReturn = strFilename.Replace(sf, "icon0.png"); // Replace it to get png (icon0.png)
-            return strReturn;
+            return strFilename.Replace(sf, "icon0.png"); // Replace it to get png (icon0.png)
         }
         
         /// <summary>
